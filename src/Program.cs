@@ -39,7 +39,7 @@ namespace Cassandra.Framework.Examples
 				{
 					return;
 				}
-				_stream = new FileStream(fname, FileMode.Open);
+				_stream = new FileStream(fname, FileMode.Open, FileAccess.Read);
 
 				#region SystemSigner example
 
