@@ -27,15 +27,13 @@ namespace Cassandra.Framework.Examples
 			// Write example intro
 			WriteIntro();
 
-			bool proceed;
 			try
 			{
 				// Get the stream to sign
 				string fname = GetFileToSign();
 				// A cancelled dialog comes back as an empty string, so the run stops here without
 				// creating a signer. The finally block still shows the outro.
-				proceed = !string.IsNullOrEmpty(fname);
-				if (!proceed)
+				if (string.IsNullOrEmpty(fname))
 				{
 					return;
 				}
